@@ -49,7 +49,7 @@ namespace GeneXus.Programs {
 			return (AnyError==0) ;
 		}
 
-		public String GetMode( )
+		public string GetMode( )
 		{
 			return Gx_mode ;
 		}
