@@ -616,7 +616,6 @@ namespace GeneXus.Programs {
 
 		private short AnyError ;
 		private short RcdFound73 ;
-		private int GXt_int1 ;
 		private string Gx_mode ;
 		private string sMode73 ;
 		private IDataStoreProvider pr_default ;

@@ -304,9 +304,7 @@ namespace GeneXus.Programs
 		{
 			if ( ( BC000129_n3FECabId[0] || (0==A3FECabId) ) && ( StringUtil.StrCmp(Gx_mode, "INS") == 0 ) )
 			{
-				GXt_int1 = A3FECabId;
-				new prcdamenextfecabid(context ).execute(  A1EmpresaId,  A2FEFechaAlta,  A310FEFacturaEsExterna, out  GXt_int1) ;
-				A3FECabId = GXt_int1;
+				new prcdamenextfecabid(context ).execute(  A1EmpresaId,  A2FEFechaAlta,  A310FEFacturaEsExterna, out  A3FECabId) ;
 			}
 		}
 
