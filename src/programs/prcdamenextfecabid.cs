@@ -30,7 +30,7 @@ namespace GeneXus.Programs {
 			if ( (pr_default.getStatus(0) != 101) )
 			{
 				A3FECabId = P000A2_A3FECabId[0];
-				AV11FECabId = (int)(A3FECabId+1);
+				AV11FECabId = A3FECabId+1;
 			}
 			pr_default.close(0);
 		}
